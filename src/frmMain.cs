@@ -53,7 +53,8 @@ namespace TagReaderKeyboard
         private List<TagElement> m_TagHistory;
         private List<TagElement> m_TagInventory;
         private List<TagElement> m_CurrentInventory;
-        private List<List<TagElement>> m_InventoryFiles;
+        // Set here, since Mono raises ColumnWidthChanged already inside InitializeComponent.
+        private List<List<TagElement>> m_InventoryFiles = new List<List<TagElement>>();
         private int m_TagIndex = 0;
         private int m_TagHistoryUniqueCount = 0;
 
