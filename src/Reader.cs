@@ -785,11 +785,10 @@ namespace TagReaderKeyboard
                 if (bufferSize > 1024)
                     return FinishUpdate("Could not enter boot loader");
 
-                // The extra page covers the remainder. With Size 1000 and bufferSize 256 this
-                // gives 4 pages of 256, 256, 256 and 232 bytes. When Size is an exact multiple,
-                // the last page starts at Size, sends one byte past the end of the data and then
-                // stops at the break.
-                int pages = (firmware.Size / bufferSize) + 1;
+                // Rounded up, so a remainder gets a page of its own. With Size 1000 and
+                // bufferSize 256 this gives 4 pages of 256, 256, 256 and 232 bytes; Size 1024
+                // gives exactly 4 full pages.
+                int pages = (firmware.Size + bufferSize - 1) / bufferSize;
 
                 int start = 0;
                 for (int page = 0; page < pages; page++)

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.IO;
 using rractiveLib;
 using System.Net;
+using Microsoft.Win32;
 
 namespace TagReaderKeyboard
 {
@@ -38,6 +39,16 @@ namespace TagReaderKeyboard
 		{
 			m_FirmwarePath = firmwarePath;
 			m_DeliveredPath = deliveredPath;
+
+			// A FirmwareUrl value under the settings key, the address of download.php, takes the
+			// place of the one in both URLs.
+			RegistryKey key = frmMain.OpenSettingsRegistryKey(false);
+			string url = (key != null) ? key.GetValue("FirmwareUrl") as string : null;
+			if (!String.IsNullOrEmpty(url))
+			{
+				URL_MD5 = url + "?data=checksum";
+				URL_BIN = url + "?data=payload";
+			}
 
 			m_WebClient = new WebClient();
 			m_WebClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(m_WebClient_DownloadStringCompleted);

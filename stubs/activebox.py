@@ -143,6 +143,8 @@ class Box:
             size, checksum = (int(v) for v in value.split(","))
             self.load = (size, checksum, bytearray())
             self.write(bytes([PAGE_SIZE >> 8, PAGE_SIZE & 0xFF]))
+        elif cmd == "DEBUG312":
+            self.reply("debug 312")
         elif cmd == "RESET":
             self.restart()
 
