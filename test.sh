@@ -9,7 +9,7 @@ export HOME
 mkdir -p "$HOME/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/run"
 cd "$here/tests/TagReaderKeyboard.Tests/bin/Debug/net48" || exit 1
 export LD_PRELOAD="$PWD/ptyshim.so"
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" TagReaderKeyboard.Tests.dll -parallel none -noshadow "$@"
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" TagReaderKeyboard.Tests.dll -parallel none -noshadow -noappdomain "$@"
 result=$?
 rm -rf "$HOME"
 exit $result

@@ -215,6 +215,8 @@ namespace TagReaderKeyboard
 			}
 			catch
 			{
+				// Nothing was saved, so no file is reported as downloaded.
+				m_FirmwareDownloadFilename = null;
 				this.OnOnlineCheckFinished();
 			}
 		}

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace TagReaderKeyboard.Tests
 {
-	public class ActiveBoxTests
+	public class ActiveBoxTests : FormTests
 	{
 		/// <summary>
 		/// Reaches the protected parsing state of a Timing Box.

@@ -19,7 +19,7 @@ namespace TagReaderKeyboard.Tests
 		public BoxSimulator(int port, string options = "")
 		{
 			Port = "COM" + port;
-			string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/activebox.py"));
+			string script = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(BoxSimulator).Assembly.Location), "../../../../../stubs/activebox.py"));
 			ProcessStartInfo info = new ProcessStartInfo("python3", string.Format("-u \"{0}\" --port {1} {2}", script, port, options));
 			info.UseShellExecute = false;
 			info.RedirectStandardInput = true;

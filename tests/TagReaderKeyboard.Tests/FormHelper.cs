@@ -39,4 +39,17 @@ namespace TagReaderKeyboard.Tests
 			}
 		}
 	}
+
+	/// <summary>
+	/// Runs the finalizers of what a test's forms left (tray icons and their balloons) while the
+	/// display is still there; at the runner's exit they would crash it.
+	/// </summary>
+	public abstract class FormTests : IDisposable
+	{
+		public void Dispose()
+		{
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+		}
+	}
 }
