@@ -10,6 +10,8 @@ namespace TagReaderKeyboard.Tests
 	/// </summary>
 	public static class FormHelper
 	{
+		public static readonly System.Collections.Generic.List<frmMain> Forms = new System.Collections.Generic.List<frmMain>();
+
 		public static frmMain CreateForm(bool firstRun = false)
 		{
 			Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run").Close();
@@ -19,7 +21,9 @@ namespace TagReaderKeyboard.Tests
 			key.SetValue("GeneralOnlineVersionCheck", false);
 			if (!firstRun)
 				key.SetValue("GeneralRunAsAdmin", false);
-			return new frmMain();
+			frmMain form = new frmMain();
+			Forms.Add(form);
+			return form;
 		}
 
 		public static T Get<T>(object target, string field)
@@ -48,6 +52,9 @@ namespace TagReaderKeyboard.Tests
 	{
 		public void Dispose()
 		{
+			foreach (frmMain form in FormHelper.Forms)
+				FormHelper.Get<System.Windows.Forms.NotifyIcon>(form, "ntiNotify").Visible = false;
+			FormHelper.Forms.Clear();
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
 		}

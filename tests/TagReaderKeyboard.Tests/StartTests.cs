@@ -6,7 +6,7 @@ using Xunit;
 
 namespace TagReaderKeyboard.Tests
 {
-	public class StartTests
+	public class StartTests : FormTests
 	{
 		[Fact]
 		public void FirstStartShowsSettingsAndWaitsForReader()
