@@ -861,7 +861,7 @@ namespace TagReaderKeyboard
                     newTag.Index = -m_TagInventory.Count;
                     // A file tag with no start number of its own takes one from the chip-file
                     // mapping, if there is one.
-                    if (!overrideStartNums || String.IsNullOrEmpty(newTag.StartNumber)) UpdateTagStartNum(newTag);
+                    if (String.IsNullOrEmpty(newTag.StartNumber)) UpdateTagStartNum(newTag);
                     AddTagInventoryItem(newTag, -1, true);
                 }
 

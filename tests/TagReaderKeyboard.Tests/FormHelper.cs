@@ -31,6 +31,37 @@ namespace TagReaderKeyboard.Tests
 			return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 		}
 
+		/// <summary>
+		/// Answers each modal dialog that opens while the action runs, and returns their texts
+		/// (a message box's message, else the window's title).
+		/// </summary>
+		public static System.Collections.Generic.List<string> Answering(Action action, Func<System.Windows.Forms.Form, System.Windows.Forms.DialogResult> answer = null)
+		{
+			System.Collections.Generic.List<string> texts = new System.Collections.Generic.List<string>();
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (System.Windows.Forms.Form dialog in new System.Collections.ArrayList(System.Windows.Forms.Application.OpenForms))
+				{
+					if (!dialog.Modal || !dialog.Visible) continue;
+					FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+					texts.Add(message != null ? (string)message.GetValue(dialog) : dialog.Text);
+					dialog.DialogResult = (answer != null) ? answer(dialog) : System.Windows.Forms.DialogResult.OK;
+				}
+			};
+			timer.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+			return texts;
+		}
+
 		public static object Call(object target, string method, params object[] args)
 		{
 			try
