@@ -78,25 +78,8 @@ public class RD200
 	public byte[][] MultiTagRead()
 	{
 		if (!IsPresent()) return null;
-		List<byte[]> tags = new List<byte[]>();
-		try
-		{
-			foreach (string line in File.ReadAllLines(m_File))
-			{
-				string hex = line.Trim().Replace(" ", "");
-				if (hex.Length == 0 || hex.Length % 2 != 0)
-					continue;
-				byte[] epc = new byte[hex.Length / 2];
-				for (int i = 0; i < epc.Length; i++)
-					epc[i] = Convert.ToByte(hex.Substring(2 * i, 2), 16);
-				tags.Add(epc);
-			}
-		}
-		catch (IOException)
-		{
-			return null;
-		}
-		return tags.ToArray();
+		List<byte[]> tags = TagField.Read(m_File);
+		return (tags == null) ? null : tags.ToArray();
 	}
 
 	public bool ISO180006C_SetFrequencyRange(FrequencyRange range)

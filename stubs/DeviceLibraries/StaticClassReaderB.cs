@@ -72,23 +72,11 @@ namespace ReaderB
 			if (file == null)
 				return COMM_ERROR;
 
-			string[] lines;
-			try
-			{
-				lines = File.ReadAllLines(file);
-			}
-			catch (IOException)
-			{
+			List<byte[]> tags = TagField.Read(file);
+			if (tags == null)
 				return COMM_ERROR;
-			}
-			foreach (string line in lines)
+			foreach (byte[] epc in tags)
 			{
-				string hex = line.Trim().Replace(" ", "");
-				if (hex.Length == 0 || hex.Length % 2 != 0)
-					continue;
-				byte[] epc = new byte[hex.Length / 2];
-				for (int i = 0; i < epc.Length; i++)
-					epc[i] = Convert.ToByte(hex.Substring(2 * i, 2), 16);
 				if (totalLen + epc.Length + 1 > epcList.Length)
 					break;
 				epcList[totalLen] = (byte)epc.Length;
