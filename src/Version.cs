@@ -5,7 +5,7 @@ namespace TagReaderKeyboard
 	/// <summary>
 	/// Firmware version as major.minor.build; Build is -1 when the version has no build part.
 	/// </summary>
-	public class Version : IComparable<Version>
+	public class Version
 	{
 		/// <summary>
 		/// Unsupported comes first, so a reader whose version was never read is not supported.
@@ -50,18 +50,6 @@ namespace TagReaderKeyboard
 		}
 		#endregion
 
-		#region public int CompareTo(Version other)
-		/// <summary>
-		/// A null version is lower than any other; a missing build counts as lower than build 0.
-		/// </summary>
-		public int CompareTo(Version other)
-		{
-			if ((object)other == null) return 1;
-			if (m_Major != other.m_Major) return m_Major.CompareTo(other.m_Major);
-			if (m_Minor != other.m_Minor) return m_Minor.CompareTo(other.m_Minor);
-			return m_Build.CompareTo(other.m_Build);
-		}
-		#endregion
 		#region public Support IsInRange(VersionRange range)
 		/// <summary>
 		/// Both bounds are inclusive; a null range or a missing bound does not limit.
@@ -84,10 +72,16 @@ namespace TagReaderKeyboard
 		#endregion
 
 		#region Operators
+		/// <summary>
+		/// A null version is lower than any other; a missing build counts as lower than build 0.
+		/// </summary>
 		protected static int Compare(Version v1, Version v2)
 		{
 			if ((object)v1 == null) return ((object)v2 == null) ? 0 : -1;
-			return v1.CompareTo(v2);
+			if ((object)v2 == null) return 1;
+			if (v1.m_Major != v2.m_Major) return v1.m_Major.CompareTo(v2.m_Major);
+			if (v1.m_Minor != v2.m_Minor) return v1.m_Minor.CompareTo(v2.m_Minor);
+			return v1.m_Build.CompareTo(v2.m_Build);
 		}
 
 		public static bool operator <(Version v1, Version v2) { return Compare(v1, v2) < 0; }

@@ -41,7 +41,6 @@ class Box:
         self.counter = len(self.stored)
         self.buffer = b""
         self.load = None          # (size, sum, received bytes) while an image comes in
-        self.refused = 0
         self.idle_since = time.time()
         self.autoboot_at = None
 
