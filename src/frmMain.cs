@@ -1798,8 +1798,8 @@ namespace TagReaderKeyboard
                     {
                         // Voltages look like "2.73", "2.73V" or "2.73 V" (case-insensitive). As
                         // with the number, an empty cell only claims the column when none is known
-                        // yet.
-                        if (regexVoltage.IsMatch(part) || (part.Length == 0 && voltageIndex == -1))
+                        // yet, and never the number column.
+                        if (regexVoltage.IsMatch(part) || (part.Length == 0 && voltageIndex == -1 && j != numberIndex))
                         {
                             voltageIndex = j; voltage = part;
                         }
@@ -2024,6 +2024,8 @@ namespace TagReaderKeyboard
                 chkReaderBeep.Checked = m_SelectedReader.DetectionBeep;
                 pnlDeviceUpdate.Visible = m_SelectedReader == m_FlashingReader;
                 pnlDevicesBinaryActive.Visible = m_SelectedReader is ReaderActiveBinary;
+                if (m_SelectedReader is ReaderActiveBinary)
+                    label13.Text = String.Format("Stored passings: {0}", ((ReaderActiveBinary)m_SelectedReader).UnreadPassings);
                 Application.DoEvents();
                 m_LockReaderUpdate = false;
             }
@@ -2335,6 +2337,7 @@ namespace TagReaderKeyboard
             lvwTagInventory.BeginUpdate();
             foreach (ListViewItem item in lvwTagInventory.SelectedItems)
             {
+                if (item.Name.StartsWith("$$header")) continue;
                 var tag = (TagElement)item.Tag;
                 m_TagInventory.Remove(tag);
                 m_CurrentInventory.Remove(tag);

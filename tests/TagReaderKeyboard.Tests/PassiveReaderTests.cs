@@ -183,6 +183,7 @@ namespace TagReaderKeyboard.Tests
 				readers.Items[0].Selected = true;
 				FormHelper.Call(form, "lvwReaders_SelectedIndexChanged", null, null);
 				Assert.True(FormHelper.Get<Panel>(form, "pnlDevicesBinaryActive").Visible);
+				Assert.Equal("Stored passings: 2", FormHelper.Get<Label>(form, "label13").Text);
 				FormHelper.Call(form, "btnDevicesReset_Click", null, null);
 				Assert.Equal("USB Timing Box", readers.Items[0].SubItems[2].Text);
 			}

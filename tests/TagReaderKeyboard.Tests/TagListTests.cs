@@ -64,6 +64,9 @@ namespace TagReaderKeyboard.Tests
 				Assert.Equal("2.60", tags[1].BatteryInfo);
 
 				Assert.Empty(Import(form, "", "   "));
+
+				// An empty number cell on the last line leaves the number column to the numbers
+				Assert.Equal(5, Import(form, "AAA003;3", "AAA004;4", "AAA005;50", "AAA006;6", "BBB100;").Count);
 			}
 		}
 
@@ -97,8 +100,11 @@ namespace TagReaderKeyboard.Tests
 					delegate(Form dialog) { if (dialog is InputBox) dialog.Controls[1].Text = "abc"; return DialogResult.OK; });
 				Assert.Equal("Invalid number entered.", said[1]);
 
+				FormHelper.Call(form, "lvwTagInventory_KeyDown", inventory, new KeyEventArgs(Keys.Control | Keys.A));
+				inventory.Items["AAA1"].Selected = false;
 				FormHelper.Call(form, "tmiTagInventoryDeleteItem_Click", null, null);
 				Assert.Null(inventory.Items["AAA2"]);
+				Assert.Equal(new string[] { "Total tags", "Missing tags", "AAA1" }, Column(inventory, 1));
 				FormHelper.Call(form, "tsbTagInventoryClearFileItems_Click", null, null);
 				Assert.Equal(new string[] { "AAA1" }, Column(inventory, 1));
 				FormHelper.Call(form, "tsbTagInventoryClear_Click", null, null);
