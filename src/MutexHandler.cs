@@ -9,7 +9,7 @@ namespace TagReaderKeyboard
 {
 	/// <summary>
 	/// Holds a machine-wide named mutex so that only one copy of the program runs. Dispose releases
-	/// it only if this instance owns it.
+	/// it only if this instance owns it, and closes its handle.
 	/// </summary>
 	public class MutexHandler : IDisposable
 	{
@@ -35,6 +35,7 @@ namespace TagReaderKeyboard
 				m_HasHandle = m_Mutex.WaitOne(waitTimeout, false);
 				if (m_HasHandle == false)
 				{
+					m_Mutex.Close();
 					throw new TimeoutException("Timeout waiting for exclusive access");
 				}
 			}
@@ -51,6 +52,7 @@ namespace TagReaderKeyboard
 			{
 				m_Mutex.ReleaseMutex();
 			}
+			m_Mutex.Close();
 		}
 		#endregion
 	}

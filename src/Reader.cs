@@ -221,14 +221,19 @@ namespace TagReaderKeyboard
                                 ReaderActiveBinary binaryReader = reader as ReaderActiveBinary;
                                 // A binary-mode box is restarted only when it holds no unread
                                 // passings. After that it is probed again with autoReset off, so
-                                // the recursion ends. The reader from the first attempt stays in
-                                // existingReaders, so each reader type's entry there takes the
-                                // lowest DeviceIdx not yet in use.
+                                // the recursion ends. The reader found then takes the place of the
+                                // one from the first attempt in existingReaders; the first one
+                                // stays, and is returned, only when that probe finds nothing.
                                 if (binaryReader.UnreadPassings == 0)
                                 {
                                     if (binaryReader.Restart())
                                     {
-                                        reader = CreateReader(device, existingReaders, true, false);
+                                        existingReaders.Remove(reader);
+                                        Reader restarted = CreateReader(device, existingReaders, true, false);
+                                        if (restarted != null)
+                                            reader = restarted;
+                                        else
+                                            existingReaders.Add(reader);
                                     }
                                 }
                             }
@@ -361,6 +366,8 @@ namespace TagReaderKeyboard
         protected int m_PortNum;
 
         public int UnreadPassings { get { return m_Connector.UnreadPassings; } }
+
+        public override bool IsConnected { get { return m_Connector.IsConnected(); } }
 
         public ReaderActiveBinary()
         {
@@ -1012,7 +1019,7 @@ namespace TagReaderKeyboard
             m_ReceiveBuffer = "";
 
             // check command validity; fix up if needed
-            if (SendCommand(m_CmdGetVersion, true, false).StartsWith("COMMANDNOTEXISTING;", StringComparison.OrdinalIgnoreCase))
+            if ((SendCommand(m_CmdGetVersion, true, false) ?? "").StartsWith("COMMANDNOTEXISTING;", StringComparison.OrdinalIgnoreCase))
             {
                 // uses an NAK already, first byte of "DEBUG;" got lost somewhere
                 // so in case there's a buffer error before, add a redundant first byte, and send a regular one
@@ -1159,14 +1166,14 @@ namespace TagReaderKeyboard
             {
                 if (doLog)
                     Dbg.Log(Dbg.Level.Detail, this, "Sending: " + command);
+                // The input buffer is discarded before the write, so a stale or unrelated line
+                // that arrived earlier is never taken as this command's reply, and no part of the
+                // reply is lost.
+                if (waitForReply)
+                    m_Port.DiscardInBuffer();
                 m_Port.WriteLine(command);
                 if (waitForReply)
                 {
-                    // The input buffer is discarded after the write and before the read, so a
-                    // stale or unrelated line that arrived earlier is never taken as this
-                    // command's reply. Any part of the reply that came in before the discard is
-                    // lost as well.
-                    m_Port.DiscardInBuffer();
                     string ret = m_Port.ReadLine();
                     if (doLog)
                         Dbg.Log(Dbg.Level.Detail, this, "   ... received: " + ret);

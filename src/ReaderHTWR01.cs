@@ -79,6 +79,13 @@ namespace TagReaderKeyboard
 			}
 			catch
 			{
+				// A port opened before Init threw is closed here, since Disconnect only closes the
+				// port of a connected reader.
+				if (!m_IsConnected && m_PortIdx != -1)
+				{
+					ReaderB.StaticClassReaderB.CloseSpecComPort(m_PortIdx);
+					m_PortIdx = -1;
+				}
 				Disconnect();
 			}
 

@@ -90,8 +90,9 @@ namespace TagReaderKeyboard
 			List<USBDevice> result = new List<USBDevice>();
 			try
 			{
-				ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT DeviceID,Name FROM Win32_PnPEntity");
-				foreach (ManagementObject device in searcher.Get())
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT DeviceID,Name FROM Win32_PnPEntity"))
+				using (ManagementObjectCollection devices = searcher.Get())
+				foreach (ManagementObject device in devices)
 				{
 					string deviceID = device.GetPropertyValue("DeviceID").ToString();
 					Match match = deviceRegEx.Match(deviceID);
@@ -110,6 +111,7 @@ namespace TagReaderKeyboard
 							}
 						}
 					}
+					device.Dispose();
 				}
 			}
 			catch

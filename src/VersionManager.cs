@@ -204,6 +204,7 @@ namespace TagReaderKeyboard
 				if ((m_FirmwareLatestVersion == null) || (m_FirmwareDownloadVersion > m_FirmwareLatestVersion))
 				{
 					m_FirmwareLatestVersion = m_FirmwareDownloadVersion;
+					m_FirmwareLatestFilename = m_FirmwareDownloadFilename;
 				}
 
 				if (this.NewFirmwareDownloaded != null)

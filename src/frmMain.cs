@@ -583,7 +583,7 @@ namespace TagReaderKeyboard
 
         /// <summary>
         /// With ask false, as for shutdown or programmatic closes, the confirmation question is
-        /// still shown. While flashing, closing is always refused. Once m_Closing is set, later
+        /// skipped. While flashing, closing is always refused. Once m_Closing is set, later
         /// calls, such as the FormClosing triggered by Application.Exit, pass through without
         /// asking again.
         /// </summary>
@@ -592,7 +592,7 @@ namespace TagReaderKeyboard
             if (m_Closing) return true;
             if (m_FlashingReader != null) return false;
 
-            if (MessageBox.Show(this, "You are going to terminate TagReaderKeyboard.\n\nAre you sure?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return false;
+            if (ask && MessageBox.Show(this, "You are going to terminate TagReaderKeyboard.\n\nAre you sure?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return false;
 
             m_Closing = true;
             SaveSettings();
@@ -677,13 +677,14 @@ namespace TagReaderKeyboard
 
             dlg.Filter = TAGFILE_FILTER;
             // An empty path suggests a default file in the user's documents folder.
-            string fp = Path.GetFullPath(tbx.Text != "" ? tbx.Text : Path.Combine(DEFAULT_FILE_PATH, file));
+            string fp = Path.GetFullPath(tbx.Text != "" ? Path.Combine(APPLCIATION_PATH, tbx.Text) : Path.Combine(DEFAULT_FILE_PATH, file));
             dlg.InitialDirectory = Path.GetDirectoryName(fp);
             dlg.FileName = Path.GetFileName(fp);
             if (dlg.ShowDialog() != DialogResult.OK) return;
             fp = dlg.FileName;
             var appDir = APPLCIATION_PATH+"\\";
-            // Paths inside the application folder are stored relative to it.
+            // Paths inside the application folder are stored relative to it, and a relative path
+            // is read relative to it again, whatever the current folder is.
             if (fp.StartsWith(appDir)) fp = fp.Remove(0, appDir.Length);
             tbx.Text = fp;
             // The lock stops the chip-file reload from running before the new path is complete. It
@@ -760,7 +761,7 @@ namespace TagReaderKeyboard
             {
                 // If the saved file is the active chip file, its start numbers are reloaded at
                 // once.
-                if (chkTagChipFile.Checked && Equals(fp, Path.GetFullPath(tbxTagChipFile.Text)))
+                if (chkTagChipFile.Checked && Equals(fp, Path.GetFullPath(Path.Combine(APPLCIATION_PATH, tbxTagChipFile.Text))))
                     ChipFileUpdated();
             }
             catch { }
@@ -1267,7 +1268,7 @@ namespace TagReaderKeyboard
             {
                 if (chkTagChipFile.Checked)
                 {
-                    string[] lines = System.IO.File.ReadAllLines(System.IO.Path.GetFullPath(tbxTagChipFile.Text));
+                    string[] lines = System.IO.File.ReadAllLines(System.IO.Path.GetFullPath(System.IO.Path.Combine(APPLCIATION_PATH, tbxTagChipFile.Text)));
                     chipfileTags = ImportTags(lines);
                 }
             }
@@ -1541,7 +1542,7 @@ namespace TagReaderKeyboard
         {
             if (chkTagLogFile.Checked)
             {
-                string file = tbxTagLogFile.Text;
+                string file = Path.Combine(APPLCIATION_PATH, tbxTagLogFile.Text);
                 string ext = Path.GetExtension(file).ToLower();
                 string seperator = "\t";
                 if (ext == ".csv") seperator = ";";
@@ -2425,7 +2426,10 @@ namespace TagReaderKeyboard
                 if (tags == null) return;
                 LoadTags(tags, "Generator", true);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ErrorMessage("Error generating tags.", ex);
+            }
         }
 
         private void nudTagLowBatVoltage_Leave(object sender, EventArgs e)

@@ -1,13 +1,14 @@
 // Stand-in for System.Management (WMI), which Mono does not implement. It answers only the query
 // that USBDevice makes, the PnP devices, from the file devices.txt in the current folder: one
-// device a line, "DeviceID<TAB>Name". No file, no devices.
+// device a line, "DeviceID<TAB>Name". No file, no devices. Its objects hold nothing to release, so
+// Dispose does nothing.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
 namespace System.Management
 {
-	public class ManagementObject
+	public class ManagementObject : IDisposable
 	{
 		private readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
@@ -24,6 +25,8 @@ namespace System.Management
 				throw new ManagementException("Not found");
 			return value;
 		}
+
+		public void Dispose() { }
 	}
 
 	public class ManagementException : Exception
@@ -31,7 +34,7 @@ namespace System.Management
 		public ManagementException(string message) : base(message) { }
 	}
 
-	public class ManagementObjectCollection : IEnumerable
+	public class ManagementObjectCollection : IEnumerable, IDisposable
 	{
 		private readonly List<ManagementObject> m_Objects;
 
@@ -46,9 +49,11 @@ namespace System.Management
 		{
 			return m_Objects.GetEnumerator();
 		}
+
+		public void Dispose() { }
 	}
 
-	public class ManagementObjectSearcher
+	public class ManagementObjectSearcher : IDisposable
 	{
 		public const string DEVICE_LIST = "devices.txt";
 
@@ -76,5 +81,7 @@ namespace System.Management
 			}
 			return new ManagementObjectCollection(devices);
 		}
+
+		public void Dispose() { }
 	}
 }

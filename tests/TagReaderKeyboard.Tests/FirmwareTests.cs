@@ -161,6 +161,7 @@ namespace TagReaderKeyboard.Tests
 				Assert.Equal(Path.Combine(local, "ActiveBox FW 2.4.10002.rrfw"), manager.FirmwareDownloadFilename);
 				Assert.Equal(700, new FirmwareActiveReader(manager.FirmwareDownloadFilename).Size);
 				Assert.Equal("2.4.10002", manager.FirmwareLatestVersion.ToString());
+				Assert.Equal(manager.FirmwareDownloadFilename, manager.FirmwareLatestFilename);
 
 				check();
 				Assert.NotNull(manager.FirmwareDownloadVersion);

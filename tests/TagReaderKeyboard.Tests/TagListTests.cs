@@ -160,7 +160,9 @@ namespace TagReaderKeyboard.Tests
 		[Fact]
 		public void ChipFileGivesStartNumbers()
 		{
-			File.WriteAllLines("chips.txt", new string[] { "Chip\tNumber", "AAA1\t17", "AAA2\t18" });
+			// A relative path names a file in the application folder, not in the current one.
+			string chips = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "chips.txt");
+			File.WriteAllLines(chips, new string[] { "Chip\tNumber", "AAA1\t17", "AAA2\t18" });
 			using (frmMain form = FormHelper.CreateForm())
 			{
 				Detect(form, "AAA1");
@@ -171,7 +173,7 @@ namespace TagReaderKeyboard.Tests
 				Detect(form, "AAA2");
 				Assert.Equal("18", FormHelper.Get<ListView>(form, "lvwTagInventory").Items["AAA2"].SubItems["startnumber"].Text);
 
-				File.Delete("chips.txt");
+				File.Delete(chips);
 				FormHelper.Call(form, "btnTagChipFileRefresh_Click", null, null);
 				Assert.Equal("Status: Error reading chip file!", FormHelper.Get<Label>(form, "lblTagChipFile").Text);
 			}
@@ -180,14 +182,16 @@ namespace TagReaderKeyboard.Tests
 		[Fact]
 		public void DetectionLogWritesEachNewTag()
 		{
-			File.Delete("log.csv");
+			string log = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "log.csv");
+			File.Delete(log);
 			using (frmMain form = FormHelper.CreateForm())
 			{
 				FormHelper.Get<TextBox>(form, "tbxTagLogFile").Text = "log.csv";
 				FormHelper.Get<CheckBox>(form, "chkTagLogFile").Checked = true;
 				TagElement tag = new TagElement(new ReaderActiveTimingBox(), "AAA1", "2.73 V", null, new DateTime(2026, 1, 2, 3, 4, 5));
 				FormHelper.Call(form, "LogTag", tag);
-				string[] lines = File.ReadAllLines("log.csv");
+				string[] lines = File.ReadAllLines(log);
+				File.Delete(log);
 				Assert.Equal("sellaro TagReaderKeyboard Log", lines[0]);
 				Assert.Equal("Date/Time;Tag;Battery Info;Reader Device", lines[1]);
 				Assert.Equal(tag.DetectionTime + ";AAA1;2.73 V;USB Timing Box", lines[2]);
