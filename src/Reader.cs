@@ -555,7 +555,7 @@ namespace TagReaderKeyboard
         {
             bool result = base.Init();
 
-            if (m_InternalName.StartsWith("CT", StringComparison.OrdinalIgnoreCase))
+            if (m_InternalName != null && m_InternalName.StartsWith("CT", StringComparison.OrdinalIgnoreCase))
                 m_Name = "CT Management Box";
 
             return result;

@@ -160,7 +160,7 @@ namespace TagReaderKeyboard.Tests
 			using (BoxSimulator box = new BoxSimulator(51, "--binary"))
 			{
 				// In binary mode the box does not answer the version command.
-				ReaderActiveTimingBox text = new ReaderActiveTimingBox();
+				ReaderActiveManagementBox text = new ReaderActiveManagementBox();
 				text.PortName = box.Port;
 				Assert.False(text.Connect());
 				Assert.StartsWith("Device communication error", text.LastError);
