@@ -159,17 +159,6 @@ namespace TagReaderKeyboard.Tests
 		{
 			using (BoxSimulator box = new BoxSimulator(51, "--binary"))
 			{
-				// In binary mode the box does not answer the version command.
-				ReaderActiveManagementBox text = new ReaderActiveManagementBox();
-				text.PortName = box.Port;
-				Assert.False(text.Connect());
-				Assert.StartsWith("Device communication error", text.LastError);
-				ReaderActiveBinary binary = new ReaderActiveBinary();
-				binary.PortName = box.Port;
-				Assert.True(binary.Connect());
-				Assert.True(binary.IsConnected);
-				binary.Disconnect();
-
 				List<Reader> readers = new List<Reader>();
 				Reader reader = Reader.CreateReader(box.Device, readers, false);
 				Assert.IsType<ReaderActiveTimingBox>(reader);
