@@ -79,13 +79,6 @@ namespace TagReaderKeyboard
 			}
 			catch
 			{
-				// A port opened before Init threw is closed here, since Disconnect only closes the
-				// port of a connected reader.
-				if (!m_IsConnected && m_PortIdx != -1)
-				{
-					ReaderB.StaticClassReaderB.CloseSpecComPort(m_PortIdx);
-					m_PortIdx = -1;
-				}
 				Disconnect();
 			}
 
@@ -95,7 +88,9 @@ namespace TagReaderKeyboard
 
 		public override bool Disconnect()
 		{
-			if (m_IsConnected)
+			// An open port is closed even before the reader counts as connected, as when Init
+			// throws during Connect.
+			if (m_PortIdx != -1)
 			{
 				ReaderB.StaticClassReaderB.CloseSpecComPort(m_PortIdx);
 				m_PortIdx = -1;
