@@ -652,7 +652,7 @@ namespace TagReaderKeyboard
         protected System.Text.RegularExpressions.Regex m_TimestampRex = new System.Text.RegularExpressions.Regex(@"^ts=(?<ts>\d+)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         protected System.Text.RegularExpressions.Regex m_PassingRex = new System.Text.RegularExpressions.Regex(@"^pass id=(?<id>\S+) #(?<counter>\d+) (?<timelag>\d+) (?<detections>\d+)~ (?<rssi>-?\w+)db (?<temp>-?\d+)c (?<volts>\w+) (?<loop>\w+)", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Compiled);
 
-        protected System.IO.Ports.ComPort m_Port;
+        protected System.IO.Ports.SerialPort m_Port;
         protected string m_ReceiveBuffer;
 
 
@@ -661,7 +661,7 @@ namespace TagReaderKeyboard
             m_IsUpdateSupported = true;
             m_SupportedFwRange = new VersionRange("2.2.0", "2.9.0");
 
-            m_Port = new System.IO.Ports.ComPort();
+            m_Port = new System.IO.Ports.SerialPort();
             m_Port.BaudRate = 19200;
             m_Port.DataBits = 8;
             m_Port.StopBits = System.IO.Ports.StopBits.One;
@@ -824,7 +824,7 @@ namespace TagReaderKeyboard
                         }
                         
                         m_Port.Write(firmware.Data, StartPage, start - StartPage);
-                        m_Port.WriteByte(xor);
+                        m_Port.Write(new byte[] { xor }, 0, 1);
                         status = (byte)m_Port.ReadByte();
                         if (status != 0)
                             break;
