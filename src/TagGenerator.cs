@@ -28,7 +28,7 @@ namespace TagReaderKeyboard
 
 			string tagPrefix = tbxPrefix.Text;
 			string indexFmt = tbxIndexFmt.Text;
-			bool assingStartNums = chkAssignStartNums.Checked;
+			bool assignStartNums = chkAssignStartNums.Checked;
 			int indexFirst = Convert.ToInt32(nudIndexFirst.Value);
 			int indexLast = Convert.ToInt32(nudIndexLast.Value);
 			int startNumFirst = Convert.ToInt32(nudStartNumFirst.Value);
@@ -56,14 +56,14 @@ namespace TagReaderKeyboard
 					}
 					// Start numbers count up from nudStartNumFirst, one per tag; they are null
 					// when Override is unchecked.
-					string startNum = (assingStartNums ? Convert.ToString(startNumFirst++) : null);
+					string startNum = (assignStartNums ? Convert.ToString(startNumFirst++) : null);
 					m_Tags.Add(new TagElement(null, tagPrefix + tag, startNum));
 				}
 
 				m_Lock = true;
-				lblStartNum.Visible = assingStartNums;
-				nudStartNumFirst.Visible = assingStartNums;
-				nudStartNumLast.Visible = assingStartNums;
+				lblStartNum.Visible = assignStartNums;
+				nudStartNumFirst.Visible = assignStartNums;
+				nudStartNumLast.Visible = assignStartNums;
 
 				// This keeps the last start number in line with the tag count. For example, first
 				// 1 with 100 tags gives 100. A result above the control's 100000 maximum throws

@@ -25,9 +25,9 @@ namespace TagReaderKeyboard
         static string REGISTRY_COMPANY_NAME = Application.CompanyName;
         static string REGISTRY_APP_NAME = Application.ProductName;
 
-        static string APPLCIATION_PATH = Path.GetDirectoryName(Application.ExecutablePath);
+        static string APPLICATION_PATH = Path.GetDirectoryName(Application.ExecutablePath);
         static string DATA_PATH = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Path.Combine(Application.CompanyName, Application.ProductName));
-        static string DELIVERED_FIRMWARE_PATH = Path.Combine(APPLCIATION_PATH, "Firmware");
+        static string DELIVERED_FIRMWARE_PATH = Path.Combine(APPLICATION_PATH, "Firmware");
         static string DEFAULT_FIRMWARE_PATH = Path.Combine(DATA_PATH, "Firmware");
         static string DEFAULT_FILE_PATH = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
         static string MESSAGE_ACTIVATE = String.Concat("__ACTIVATE:", Application.ProductName);
@@ -677,12 +677,12 @@ namespace TagReaderKeyboard
 
             dlg.Filter = TAGFILE_FILTER;
             // An empty path suggests a default file in the user's documents folder.
-            string fp = Path.GetFullPath(tbx.Text != "" ? Path.Combine(APPLCIATION_PATH, tbx.Text) : Path.Combine(DEFAULT_FILE_PATH, file));
+            string fp = Path.GetFullPath(tbx.Text != "" ? Path.Combine(APPLICATION_PATH, tbx.Text) : Path.Combine(DEFAULT_FILE_PATH, file));
             dlg.InitialDirectory = Path.GetDirectoryName(fp);
             dlg.FileName = Path.GetFileName(fp);
             if (dlg.ShowDialog() != DialogResult.OK) return;
             fp = dlg.FileName;
-            var appDir = APPLCIATION_PATH+"\\";
+            var appDir = APPLICATION_PATH+"\\";
             // Paths inside the application folder are stored relative to it, and a relative path
             // is read relative to it again, whatever the current folder is.
             if (fp.StartsWith(appDir)) fp = fp.Remove(0, appDir.Length);
@@ -761,7 +761,7 @@ namespace TagReaderKeyboard
             {
                 // If the saved file is the active chip file, its start numbers are reloaded at
                 // once.
-                if (chkTagChipFile.Checked && Equals(fp, Path.GetFullPath(Path.Combine(APPLCIATION_PATH, tbxTagChipFile.Text))))
+                if (chkTagChipFile.Checked && Equals(fp, Path.GetFullPath(Path.Combine(APPLICATION_PATH, tbxTagChipFile.Text))))
                     ChipFileUpdated();
             }
             catch { }
@@ -1268,7 +1268,7 @@ namespace TagReaderKeyboard
             {
                 if (chkTagChipFile.Checked)
                 {
-                    string[] lines = System.IO.File.ReadAllLines(System.IO.Path.GetFullPath(System.IO.Path.Combine(APPLCIATION_PATH, tbxTagChipFile.Text)));
+                    string[] lines = System.IO.File.ReadAllLines(System.IO.Path.GetFullPath(System.IO.Path.Combine(APPLICATION_PATH, tbxTagChipFile.Text)));
                     chipfileTags = ImportTags(lines);
                 }
             }
@@ -1519,13 +1519,13 @@ namespace TagReaderKeyboard
             {
                 string prefix = PREPOSTFIX_KEYS[cbxKeyboardPrefix.SelectedIndex];
                 string postfix = PREPOSTFIX_KEYS[cbxKeyboardPostfix.SelectedIndex];
-                string seperator = PREPOSTFIX_KEYS[cbxKeyboardSeparator.SelectedIndex];
+                string separator = PREPOSTFIX_KEYS[cbxKeyboardSeparator.SelectedIndex];
                 var type = typeof(TagElement);
                 var parts = new string[m_KeyboardDataElements.Count];
                 // A null property value leaves an empty slot, so the separator still appears and
                 // the field positions on the receiving side stay fixed.
                 for (int j = 0; j < parts.Length; j++) { var value = type.GetProperty(m_KeyboardDataElements[j]).GetValue(tag, null); if (value != null) parts[j] = value.ToString(); }
-                return prefix + String.Join(seperator, parts) + postfix;
+                return prefix + String.Join(separator, parts) + postfix;
             }
             catch { }
             return null;
@@ -1542,18 +1542,18 @@ namespace TagReaderKeyboard
         {
             if (chkTagLogFile.Checked)
             {
-                string file = Path.Combine(APPLCIATION_PATH, tbxTagLogFile.Text);
+                string file = Path.Combine(APPLICATION_PATH, tbxTagLogFile.Text);
                 string ext = Path.GetExtension(file).ToLower();
-                string seperator = "\t";
-                if (ext == ".csv") seperator = ";";
+                string separator = "\t";
+                if (ext == ".csv") separator = ";";
                 try
                 {
                     // A new log file gets a title line and a column header line. Every entry is
                     // then written with a leading newline, so the file never ends with a blank
                     // line.
-                    if (!File.Exists(file)) File.WriteAllText(file, "sellaro TagReaderKeyboard Log" + Environment.NewLine + GenerateTagLine(null, seperator));
+                    if (!File.Exists(file)) File.WriteAllText(file, "sellaro TagReaderKeyboard Log" + Environment.NewLine + GenerateTagLine(null, separator));
 
-                    File.AppendAllText(file, Environment.NewLine + GenerateTagLine(tag, seperator));
+                    File.AppendAllText(file, Environment.NewLine + GenerateTagLine(tag, separator));
                     lblTagLogFile.Text = "Status: Last log at " + DateTime.Now;
                 }
                 catch
@@ -1730,7 +1730,7 @@ namespace TagReaderKeyboard
         /// </summary>
         private List<TagElement> ImportTags(string[] data)
         {
-            char[] seperators = new char[] { '\t', ';', ',' };
+            char[] separators = new char[] { '\t', ';', ',' };
             Regex regexDigits = new Regex("^\\d+$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
             Regex regexTagID = new Regex("^[\\S]{1,15}$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
             Regex regexTagShortID = new Regex("^[A-Z0-9\\-_/]{1,10}$", RegexOptions.Compiled);
@@ -1748,7 +1748,7 @@ namespace TagReaderKeyboard
 
             for (int i = 0; i < lines.Count; i++)
             {
-                string[] parts = lines[i].Trim().Split(seperators);
+                string[] parts = lines[i].Trim().Split(separators);
                 for (int j = 0; j < parts.Length; j++)
                 {
                     string part = parts[j].Trim();
@@ -1818,7 +1818,7 @@ namespace TagReaderKeyboard
             if (tagIndex == -1) return parsedTags;
             for (int i = 0; i < lines.Count; i++)
             {
-                string[] parts = lines[i].Trim().Split(seperators);
+                string[] parts = lines[i].Trim().Split(separators);
                 // Lines shorter than the detected tag column are skipped rather than treated as
                 // errors.
                 if (tagIndex >= parts.Length) continue;
@@ -1845,7 +1845,7 @@ namespace TagReaderKeyboard
             return parsedTags;
         }
 
-        private string GenerateTagLine(TagElement tag, string seperator = "\t")
+        private string GenerateTagLine(TagElement tag, string separator = "\t")
         {
             var cells = new List<string>(4);
             if (tag != null)
@@ -1862,14 +1862,14 @@ namespace TagReaderKeyboard
                 cells.Add("Battery Info");
                 cells.Add("Reader Device");
             }
-            return String.Join(seperator, cells.ToArray());
+            return String.Join(separator, cells.ToArray());
         }
 
         /// <summary>
         /// Summary rows are never exported. With selectedOnly set, only the selected rows are
         /// written.
         /// </summary>
-        private string ListViewToString(ListView lvw, string seperator = "\t", int firstColumn = 0, int lastColumn = -1, bool header = true, bool selectedOnly = false)
+        private string ListViewToString(ListView lvw, string separator = "\t", int firstColumn = 0, int lastColumn = -1, bool header = true, bool selectedOnly = false)
         {
             if (lastColumn == -1) lastColumn = lvw.Columns.Count - 1;
             var lineArray = new List<string>(lastColumn - firstColumn + 1);
@@ -1878,14 +1878,14 @@ namespace TagReaderKeyboard
             {
                 for (int i = firstColumn; i <= lastColumn; i++)
                     lineArray.Add(lvw.Columns[i].Text);
-                sb.AppendLine(String.Join(seperator, lineArray.ToArray()));
+                sb.AppendLine(String.Join(separator, lineArray.ToArray()));
             }
             foreach (ListViewItem item in lvw.Items)
             {
                 if (item.Name.StartsWith("$$header") || (selectedOnly && !item.Selected)) continue;
                 lineArray.Clear();
                 for (int i = firstColumn; i <= lastColumn; i++) lineArray.Add(item.SubItems[i].Text);
-                sb.AppendLine(String.Join(seperator, lineArray.ToArray()));
+                sb.AppendLine(String.Join(separator, lineArray.ToArray()));
             }
             return sb.ToString();
         }
