@@ -852,21 +852,21 @@ namespace TagReaderKeyboard
                 // reset to new boot firmware and check if it boots
                 // all responses can be ignored because the firmware might not boot, wait and flush port buffer
                 System.Threading.Thread.Sleep(1500);
-                string I = m_Port.ReadExisting();
+                string reply = m_Port.ReadExisting();
         
                 m_Port.WriteLine("RESET");
                 Dbg.Log(Dbg.Level.Detail, this, "RESET");
-                I = m_Port.ReadLine();   
-                Dbg.Log(Dbg.Level.Detail, this, I);
-                I = m_Port.ReadLine();
-                Dbg.Log(Dbg.Level.Detail, this, I);
-                if (!I.StartsWith("rractive", StringComparison.OrdinalIgnoreCase))
+                reply = m_Port.ReadLine();   
+                Dbg.Log(Dbg.Level.Detail, this, reply);
+                reply = m_Port.ReadLine();
+                Dbg.Log(Dbg.Level.Detail, this, reply);
+                if (!reply.StartsWith("rractive", StringComparison.OrdinalIgnoreCase))
                     return FinishUpdate("Cannot finalize firmware");
     
                 System.Threading.Thread.Sleep(1500);
-                I = m_Port.ReadLine();
-                Dbg.Log(Dbg.Level.Detail, this, I);
-                if (!I.StartsWith("AUTOBOOT", StringComparison.OrdinalIgnoreCase))
+                reply = m_Port.ReadLine();
+                Dbg.Log(Dbg.Level.Detail, this, reply);
+                if (!reply.StartsWith("AUTOBOOT", StringComparison.OrdinalIgnoreCase))
                     return FinishUpdate("Device does not boot");
 
                 FinishUpdate(null);

@@ -117,11 +117,11 @@ namespace TagReaderKeyboard
 
 			try
 			{
-				byte m_DevAddress = 0;
-				byte[] m_dataUDI = new byte[5000];
-				int m_dataTotalLen = 0;
-				int m_cardNum = 0;
-				int result = ReaderB.StaticClassReaderB.Inventory_G2(ref m_DevAddress, 0, 0, 0, m_dataUDI, ref m_dataTotalLen, ref m_cardNum, m_PortIdx);
+				byte devAddress = 0;
+				byte[] dataUDI = new byte[5000];
+				int dataTotalLen = 0;
+				int cardNum = 0;
+				int result = ReaderB.StaticClassReaderB.Inventory_G2(ref devAddress, 0, 0, 0, dataUDI, ref dataTotalLen, ref cardNum, m_PortIdx);
 
 				// Only results 1, 2, 3, 4 and 251 count as a valid inventory response.
 				if (result != 1 && result !=2 && result != 3 && result != 4 && result != 251)
@@ -132,13 +132,13 @@ namespace TagReaderKeyboard
 
 				m_TagInventory.Clear();
 				int position = 0;
-				for (int i = 0; i < m_cardNum; i++)
+				for (int i = 0; i < cardNum; i++)
 				{
 					// The buffer holds records of one length byte followed by that many EPC bytes.
-					int len = m_dataUDI[position];
+					int len = dataUDI[position];
 
 					byte[] epc = new byte[len];
-					Array.Copy(m_dataUDI, position + 1, epc, 0, len);
+					Array.Copy(dataUDI, position + 1, epc, 0, len);
 
 					string id = RREncryption.rrDecodeEPC(epc);
 					if (id.Length > 0)
@@ -146,9 +146,9 @@ namespace TagReaderKeyboard
 
 					position = position + len + 1;
 
-					// Stops once m_dataTotalLen bytes are consumed, even if m_cardNum says there
+					// Stops once dataTotalLen bytes are consumed, even if cardNum says there
 					// are more.
-					if (position >= m_dataTotalLen)
+					if (position >= dataTotalLen)
 						break;
 				}
 				return true;
@@ -170,22 +170,22 @@ namespace TagReaderKeyboard
 
 			m_IsCorrectDevice = true;
 
-			byte m_DevAddress = 0;
-			byte[] m_Version = new byte[2];
+			byte devAddress = 0;
+			byte[] version = new byte[2];
 			byte[] Param = new byte[1];
-			byte m_RdType = 0;
+			byte rdType = 0;
 			byte Band = 0;
-			byte m_dmaxfre = 0;
-			byte m_dminfre = 0;
-			byte m_powerdBm = 0;
+			byte dmaxfre = 0;
+			byte dminfre = 0;
+			byte powerdBm = 0;
 
 			int result = ReaderB.StaticClassReaderB.GetReaderInformation(
-				ref m_DevAddress, m_Version, ref m_RdType, Param, ref Band, ref m_dmaxfre, ref m_dminfre, 
-				ref m_powerdBm, m_PortIdx);
+				ref devAddress, version, ref rdType, Param, ref Band, ref dmaxfre, ref dminfre, 
+				ref powerdBm, m_PortIdx);
 			if (result != 0)
 				return SetUnsupported("Error getting reader information");
 			
-			m_FwVersion = new Version(m_Version);
+			m_FwVersion = new Version(version);
 			UpdateVersionSupport();
 			
 			return true;

@@ -156,7 +156,7 @@ namespace TagReaderKeyboard
 				m_FirmwareDownloadMd5 = e.Result.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
 
 				//Get online firmware version
-				string dName, fn;
+				string dName, dNameNow;
 				Version v = null;
 				int fsize, fsizeNow = 0;
 				FirmwareActiveReader.GetVersion(m_FirmwareDownloadMd5, out dName, out m_FirmwareDownloadVersion, out fsize);
@@ -167,7 +167,7 @@ namespace TagReaderKeyboard
 				{
 					if (File.Exists(filename))
 					{
-						FirmwareActiveReader.GetVersion(File.OpenRead(filename), out fn, out v, out fsizeNow);
+						FirmwareActiveReader.GetVersion(File.OpenRead(filename), out dNameNow, out v, out fsizeNow);
 					}
 				}
 				catch { }

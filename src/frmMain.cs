@@ -829,8 +829,8 @@ namespace TagReaderKeyboard
 
                 foreach (var tag in m_TagInventory)
                 {
-                    var onlyInFile = fileTags.Find(delegate(TagElement t) { return t.ID == tag.ID; });
-                    if (onlyInFile != null)
+                    var fileTag = fileTags.Find(delegate(TagElement t) { return t.ID == tag.ID; });
+                    if (fileTag != null)
                     {
                         // A tag counts as being in all files only if it appeared in the first file
                         // and in every file after it. A single miss in the else branch clears the
@@ -839,8 +839,8 @@ namespace TagReaderKeyboard
                         // With overrideStartNums set, as for generated tags, a start number
                         // supplied by the source replaces the one the tag already had. A plain
                         // file load never overwrites existing start numbers.
-                        if (overrideStartNums && !String.IsNullOrEmpty(onlyInFile.StartNumber)) tag.StartNumber = onlyInFile.StartNumber;
-                        fileTags.Remove(onlyInFile); newInventory.Add(tag);
+                        if (overrideStartNums && !String.IsNullOrEmpty(fileTag.StartNumber)) tag.StartNumber = fileTag.StartNumber;
+                        fileTags.Remove(fileTag); newInventory.Add(tag);
                         UpdateTagInventoryItem(tag, true, true);
                     }
                     else
@@ -874,9 +874,9 @@ namespace TagReaderKeyboard
 
                 // Update footer
                 headerItem2.SubItems["iscurrent"].Text = Convert.ToString(onlyInFileCount);
-                var fileName = Convert.ToString(m_InventoryFiles.Count-1);
-                headerItem.SubItems.Add(Convert.ToString(newInventory.Count)).Name = fileName;
-                headerItem2.SubItems.Add("").Name = fileName;
+                var fileKey = Convert.ToString(m_InventoryFiles.Count-1);
+                headerItem.SubItems.Add(Convert.ToString(newInventory.Count)).Name = fileKey;
+                headerItem2.SubItems.Add("").Name = fileKey;
                 // For every file, "missing" is the whole inventory size minus the number of tags
                 // that file contains. Each file's count is refreshed, because adding new tags
                 // increases what the earlier files are missing.
