@@ -94,7 +94,7 @@ namespace TagReaderKeyboard
 		#region public static void GetVersion(string[] md5Lines, out string deviceName, out Version version, out int fileSize)
 		public static void GetVersion(string[] md5Lines, out string deviceName, out Version version, out int fileSize)
 		{
-			int v, v1, v2;
+			int v1, v2;
 
 			if (md5Lines.Length < 5)
 			{
@@ -110,8 +110,7 @@ namespace TagReaderKeyboard
 
 			// The first number packs major and minor: 23 becomes 2.3, so the minor part is a
 			// single digit from 0 to 9.
-			v = v1 / 10;
-			version = new Version(v, v1 % 10, v2);
+			version = new Version(v1 / 10, v1 % 10, v2);
 		}
 		#endregion
 		#region public static void GetVersion(BinaryReader packedReader, out string deviceName, out Version version, out int fileSize)

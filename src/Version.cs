@@ -77,8 +77,8 @@ namespace TagReaderKeyboard
 		/// </summary>
 		protected static int Compare(Version v1, Version v2)
 		{
-			if ((object)v1 == null) return ((object)v2 == null) ? 0 : -1;
-			if ((object)v2 == null) return 1;
+			if (v1 == null) return (v2 == null) ? 0 : -1;
+			if (v2 == null) return 1;
 			if (v1.m_Major != v2.m_Major) return v1.m_Major.CompareTo(v2.m_Major);
 			if (v1.m_Minor != v2.m_Minor) return v1.m_Minor.CompareTo(v2.m_Minor);
 			return v1.m_Build.CompareTo(v2.m_Build);

@@ -914,8 +914,6 @@ namespace TagReaderKeyboard
             {
                 string fp = ofdTagFile.FileName;
                 string file = Path.GetFileName(fp);
-                var name = Path.GetFileNameWithoutExtension(fp);
-                var ext = Path.GetExtension(fp).ToLower();
                 try
                 {
                     string[] lines = File.ReadAllLines(fp);
@@ -1744,7 +1742,6 @@ namespace TagReaderKeyboard
             bool tagIsShort = false;
             int numberIndex = -1; string number = "";
             int voltageIndex = -1; string voltage = "";
-            int k = 0;
 
             for (int i = 0; i < lines.Count; i++)
             {
@@ -1810,8 +1807,6 @@ namespace TagReaderKeyboard
                         voltageIndex = -1; voltage = "";
                     }
                 }
-
-                if (k > 8096) break;
             }
 
             // Extract tag lines
@@ -2045,7 +2040,7 @@ namespace TagReaderKeyboard
         {
             var lvw = (ListView)sender;
             var oldComparer = (TagListComparer)lvw.ListViewItemSorter;
-            SortOrder order = (SortOrder)(e.Column == 0 ? SortOrder.None : SortOrder.Ascending);
+            SortOrder order = e.Column == 0 ? SortOrder.None : SortOrder.Ascending;
             if (oldComparer != null)
             {
                 if (oldComparer.ColumnIndex < lvw.Columns.Count)
@@ -2059,7 +2054,7 @@ namespace TagReaderKeyboard
                 if (e.Column != 0 && oldComparer.ColumnIndex == e.Column)
                 {
                     // Set order
-                    order = (SortOrder)(oldComparer.SortDirection == SortOrder.None ? SortOrder.Ascending : (oldComparer.SortDirection == SortOrder.Ascending ? SortOrder.Descending : SortOrder.None));
+                    order = oldComparer.SortDirection == SortOrder.None ? SortOrder.Ascending : (oldComparer.SortDirection == SortOrder.Ascending ? SortOrder.Descending : SortOrder.None);
                 }
             }
 
