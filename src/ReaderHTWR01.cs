@@ -10,8 +10,8 @@ namespace TagReaderKeyboard
 	public class ReaderHTWR01 : Reader
 	{
 		public const bool NEEDS_COMPORT = true;
-		public const uint VID = 4292;
-		public const uint PID = 60000;
+		public const uint VID = 0x10C4;
+		public const uint PID = 0xEA60;
 
 		public ReaderHTWR01()
 			: base()

@@ -785,7 +785,7 @@ namespace TagReaderKeyboard
         /// </summary>
         private void LoadTags(List<TagElement> fileTags, string sourceName, bool overrideStartNums = false)
         {
-            var newInventory = new List<TagElement>(255);
+            var newInventory = new List<TagElement>(DEFAULTCAP_INVENTORY);
             List<TagElement> fileMissing = null;
             int fileOffset;
 
