@@ -130,7 +130,7 @@ namespace TagReaderKeyboard
 
 		private void tbxPrefix_KeyDown(object sender, KeyEventArgs e)
 		{
-			if ((e.KeyCode == Keys.Return) || (e.KeyCode == Keys.Return))
+			if ((e.KeyCode == Keys.Return) || (e.KeyCode == Keys.Enter))
 			{
 				this.DialogResult = DialogResult.OK;
 				this.Close();
